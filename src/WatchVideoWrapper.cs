@@ -1,0 +1,62 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// A simple wrapper to demonstrate how to show a rewearded vide through a button.
+/// </summary>
+public class WatchVideoWrapper : MonoBehaviour
+{
+    public void WatchVideoBonusClicked()
+    {
+        // The handler is attached before the video is shown and detaches itself after running.
+        // Each click adds a subscription that only running the handler removes.
+        ConsoliAds.onRewardedVideoAdShownEvent += WatchVideoToPlayBonusLevel;
+        ConsoliPELDERIXUtills.showRewardedVideo();
+    }
+
+    public void WatchVideoToContinue()
+    {
+        ConsoliAds.onRewardedVideoAdShownEvent += WatchVideoToContinueAfterLevelFail;
+        ConsoliPELDERIXUtills.showRewardedVideo();
+    }
+
+    void WatchVideoToPlayBonusLevel()
+    {
+
+
+        Scene thisScene = SceneManager.GetActiveScene();
+
+        if (thisScene.name.Equals(GameConstants.MainMenuScene))
+        {
+            // The int Range excludes 10, so the pick runs from LevelsUnlocked+2 to 9. For example,
+            // 3 unlocked gives 5 to 9. With 8 unlocked, Range(10,10) returns 10, and the check
+            // below then selects nothing.
+            var rand = Random.Range(PlayerPrefs.GetInt(GameConstants.LevelsUnlocked, 1) + 2, 10);
+
+            if (rand <= 9)
+            {
+                FindObjectOfType<MainMenu>().LevelSelected(rand);
+            }
+        }
+
+        else if (SceneManager.GetActiveScene().name.Equals(GameConstants.GamePlayScene))
+        {
+            var rand = Random.Range(PlayerPrefs.GetInt(GameConstants.LevelsUnlocked, 1) + 2, 10);
+
+            if (rand <= 9)
+            {
+                FindObjectOfType<Gameplay>().LevelSelected(rand);
+            }
+        }
+        ConsoliAds.onRewardedVideoAdShownEvent -= WatchVideoToPlayBonusLevel;
+    }
+
+    void WatchVideoToContinueAfterLevelFail()
+    {
+
+        // Needs a Gameplay object in the active scene.
+        FindObjectOfType<Gameplay>().ResumeGameAfterWatchVideo();
+
+        ConsoliAds.onRewardedVideoAdShownEvent -= WatchVideoToContinueAfterLevelFail;
+    }
+}

@@ -1,4 +1,6 @@
 using UnityEngine;
+using ConsoliGSSUtills = ConsoliPELDERIXUtills;
+using GSSInAppPurchases = PELDERIXInAppPurchases;
 
 /// <summary>
 /// Sample screen wiring ads, a store purchase and Play Games sign-in to on-screen buttons, and

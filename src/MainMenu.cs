@@ -57,6 +57,7 @@ public class MainMenu : MonoBehaviour ,IGSSInAppPurchases {
         }
 
         coins = PlayerPrefs.GetInt(GameConstants.Coins, 0);
+        GetLatestPlayerPrefs();
 
         coinText.text = coins.ToString();
 

@@ -53,8 +53,15 @@ namespace UnityEngine
             Console.WriteLine(line);
         }
 
-        /// <summary>Runs what a script, a button or the host does; an exception is printed and the game goes on.</summary>
+        /// <summary>Runs the player's input as Unity does, after the Start calls that are due.</summary>
         public static void Do(Action action)
+        {
+            StartPending();
+            Guard(action);
+        }
+
+        /// <summary>An exception in a script is printed and the game goes on.</summary>
+        internal static void Guard(Action action)
         {
             try
             {
@@ -133,13 +140,12 @@ namespace UnityEngine
         {
             var button = target.GetComponent<UI.Button>();
             if (target.activeInHierarchy && button.enabled && button.interactable)
-                Do(button.onClick.Invoke);
+                button.onClick.Invoke();
         }
 
         /// <summary>The collider other enters or leaves the trigger on target.</summary>
         public static void Trigger(Collider other, GameObject target, bool enter)
         {
-            StartPending();
             foreach (var script in Scripts(target))
                 if (target.activeInHierarchy && script.enabled)
                     Send(script, enter ? "OnTriggerEnter" : "OnTriggerExit", other);
@@ -237,7 +243,7 @@ namespace UnityEngine
         {
             var found = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (found != null)
-                Do(() => found.Invoke(script, found.GetParameters().Length == 0 ? null : args));
+                Guard(() => found.Invoke(script, found.GetParameters().Length == 0 ? null : args));
         }
     }
 }

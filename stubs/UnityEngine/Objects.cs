@@ -136,7 +136,7 @@ namespace UnityEngine
         {
             frame = Engine.frame;
             done = true;
-            Engine.Do(() => done = !routine.MoveNext());
+            Engine.Guard(() => done = !routine.MoveNext());
             if (!done)
                 resumeAt = Engine.scaledTime + (routine.Current is WaitForSeconds wait ? wait.seconds : 0);
         }

@@ -53,6 +53,14 @@ namespace UnityEngine
             Console.WriteLine(line);
         }
 
+        /// <summary>Sets a shown value, printing the line only when it changes.</summary>
+        internal static void Change<T>(ref T field, T value, string line)
+        {
+            if (!Equals(field, value))
+                Print(line);
+            field = value;
+        }
+
         /// <summary>Runs the player's input as Unity does, after the Start calls that are due.</summary>
         public static void Do(Action action)
         {
@@ -140,12 +148,13 @@ namespace UnityEngine
         {
             var button = target.GetComponent<UI.Button>();
             if (target.activeInHierarchy && button.enabled && button.interactable)
-                button.onClick.Invoke();
+                Do(button.onClick.Invoke);
         }
 
         /// <summary>The collider other enters or leaves the trigger on target.</summary>
         public static void Trigger(Collider other, GameObject target, bool enter)
         {
+            StartPending();
             foreach (var script in Scripts(target))
                 if (target.activeInHierarchy && script.enabled)
                     Send(script, enter ? "OnTriggerEnter" : "OnTriggerExit", other);

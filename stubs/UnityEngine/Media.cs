@@ -16,16 +16,7 @@ namespace UnityEngine
         public float pitch = 1f, volume = 1f;
         bool muted;
 
-        public bool mute
-        {
-            get => muted;
-            set
-            {
-                if (muted != value)
-                    Engine.Print((value ? "[muted] " : "[unmuted] ") + name);
-                muted = value;
-            }
-        }
+        public bool mute { get => muted; set => Engine.Change(ref muted, value, (value ? "[muted] " : "[unmuted] ") + name); }
 
         public void Play() => Engine.Print("[audio] " + name + " plays " + (clip ? clip.name : "nothing") + (loop ? " in a loop" : ""));
     }
@@ -42,16 +33,7 @@ namespace UnityEngine
     {
         Material shown;
 
-        public Material material
-        {
-            get => shown;
-            set
-            {
-                if (shown != value)
-                    Engine.Print("[skybox] " + name + ": " + value);
-                shown = value;
-            }
-        }
+        public Material material { get => shown; set => Engine.Change(ref shown, value, "[skybox] " + name + ": " + value); }
     }
 
     public class Light : Behaviour
@@ -62,16 +44,9 @@ namespace UnityEngine
     {
         static Color sky, equator, ground;
 
-        public static Color ambientSkyColor { get => sky; set => Change(ref sky, value, "sky"); }
-        public static Color ambientEquatorColor { get => equator; set => Change(ref equator, value, "equator"); }
-        public static Color ambientGroundColor { get => ground; set => Change(ref ground, value, "ground"); }
-
-        static void Change(ref Color colour, Color value, string part)
-        {
-            if (!colour.Equals(value))
-                Engine.Print("[ambient] " + part + " " + value);
-            colour = value;
-        }
+        public static Color ambientSkyColor { get => sky; set => Engine.Change(ref sky, value, "[ambient] sky " + value); }
+        public static Color ambientEquatorColor { get => equator; set => Engine.Change(ref equator, value, "[ambient] equator " + value); }
+        public static Color ambientGroundColor { get => ground; set => Engine.Change(ref ground, value, "[ambient] ground " + value); }
     }
 
     public class ParticleSystem : Component
@@ -101,16 +76,7 @@ namespace UnityEngine.UI
     {
         string shown;
 
-        public string text
-        {
-            get => shown;
-            set
-            {
-                if (shown != value)
-                    Engine.Print("[text] " + name + ": " + value);
-                shown = value;
-            }
-        }
+        public string text { get => shown; set => Engine.Change(ref shown, value, "[text] " + name + ": " + value); }
     }
 
     public class Image : Behaviour
@@ -118,16 +84,7 @@ namespace UnityEngine.UI
         Sprite shown;
         float fill = 1f;
 
-        public Sprite sprite
-        {
-            get => shown;
-            set
-            {
-                if (shown != value)
-                    Engine.Print("[sprite] " + name + ": " + value);
-                shown = value;
-            }
-        }
+        public Sprite sprite { get => shown; set => Engine.Change(ref shown, value, "[sprite] " + name + ": " + value); }
 
         public float fillAmount { get => fill; set => fill = Math.Clamp(value, 0f, 1f); }
 
@@ -142,16 +99,7 @@ namespace UnityEngine.UI
         bool canClick = true;
         public readonly ButtonClickedEvent onClick = new ButtonClickedEvent();
 
-        public bool interactable
-        {
-            get => canClick;
-            set
-            {
-                if (canClick != value)
-                    Engine.Print((value ? "[clickable] " : "[not clickable] ") + name);
-                canClick = value;
-            }
-        }
+        public bool interactable { get => canClick; set => Engine.Change(ref canClick, value, (value ? "[clickable] " : "[not clickable] ") + name); }
 
         public class ButtonClickedEvent
         {

@@ -162,7 +162,10 @@ namespace UnityEngine
 
         internal static void Add(GameObject o) => objects.Add(o);
 
-        internal static IEnumerable<Component> Found(Type type) => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).Where(type.IsInstanceOfType);
+        /// <summary>The objects that FindObjectOfType and its kin see: the active ones, in creation order.</summary>
+        internal static IEnumerable<GameObject> Active => objects.Where(o => o.activeInHierarchy);
+
+        internal static IEnumerable<Component> Found(Type type) => Active.SelectMany(o => o.components).Where(type.IsInstanceOfType);
 
         internal static bool PressedGui(string label)
         {
@@ -226,7 +229,7 @@ namespace UnityEngine
 
         static IEnumerable<MonoBehaviour> Scripts(GameObject o) => o.components.OfType<MonoBehaviour>().ToList();
 
-        static List<MonoBehaviour> Running() => objects.Where(o => o.activeInHierarchy).SelectMany(Scripts).Where(s => s.enabled).ToList();
+        static List<MonoBehaviour> Running() => Active.SelectMany(Scripts).Where(s => s.enabled).ToList();
 
         static void StartPending()
         {

@@ -89,9 +89,9 @@ namespace UnityEngine
                 Engine.Deactivate(this);
         }
 
-        public static GameObject Find(string name) => Engine.Found(typeof(Transform)).Select(t => t.gameObject).FirstOrDefault(o => o.name == name);
+        public static GameObject Find(string name) => Engine.Active.FirstOrDefault(o => o.name == name);
 
-        public static GameObject FindGameObjectWithTag(string tag) => Engine.Found(typeof(Transform)).Select(t => t.gameObject).FirstOrDefault(o => o.tag == tag);
+        public static GameObject FindGameObjectWithTag(string tag) => Engine.Active.FirstOrDefault(o => o.tag == tag);
     }
 
     public class Component : Object

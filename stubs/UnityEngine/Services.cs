@@ -40,8 +40,8 @@ namespace UnityEngine
             file = path;
             if (path == null || !File.Exists(path))
                 return;
-            foreach (var line in File.ReadAllLines(path).Where(l => l.Contains('=')))
-                values[line.Substring(0, line.IndexOf('='))] = line.Substring(line.IndexOf('=') + 1);
+            foreach (var pair in File.ReadAllLines(path).Select(line => line.Split('=', 2)).Where(pair => pair.Length == 2))
+                values[pair[0]] = pair[1];
         }
     }
 

@@ -367,7 +367,7 @@ public class Gameplay : MonoBehaviour, IGSSInAppPurchases
         }
         // The map is hidden while loading and during slowed time. It shows only at a time scale of
         // about 1, so it is hidden during pauses and dialogs.
-        if(currentLevel > levels.Length)
+        if(currentLevel >= levels.Length)
         {
             MapCanvas.SetActive(false);
         }else if (dialogs.loadingScreen.activeInHierarchy)
@@ -647,7 +647,7 @@ public class Gameplay : MonoBehaviour, IGSSInAppPurchases
         // Coins are saved here so that every scene change made through this coroutine keeps them.
         PlayerPrefs.SetInt(GameConstants.Coins, coinsObj.coinCount);
 
-        if(currentLevel > levels.Length)
+        if(currentLevel >= levels.Length)
         {
             ConsoliPELDERIXUtills.logScreen("Free Mode Ended");
         }

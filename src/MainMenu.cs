@@ -179,7 +179,9 @@ public class MainMenu : MonoBehaviour ,IGSSInAppPurchases {
         }
         else
         {
+            bicycles.GetChild(bikeVisible).gameObject.SetActive(false);
             bikeVisible = 0;
+            bicycles.GetChild(bikeVisible).gameObject.SetActive(true);
             vehicleSelectionObj.SetActive(true);
             levelSelectionObj.SetActive(false);
         }
@@ -254,7 +256,9 @@ public class MainMenu : MonoBehaviour ,IGSSInAppPurchases {
 	public void BackToLevelSelection ()
 	{
         levelSelectionObj.SetActive (true);
+		levels.transform.GetChild(levelVisible).gameObject.SetActive(false);
 		levelVisible = 0;
+		levels.transform.GetChild(levelVisible).gameObject.SetActive(true);
 		vehicleSelectionObj.SetActive (false);
 	}
 
@@ -309,7 +313,9 @@ public class MainMenu : MonoBehaviour ,IGSSInAppPurchases {
 
     public void LevelSelected(int val)
     {
+        bicycles.GetChild(bikeVisible).gameObject.SetActive(false);
         bikeVisible = 0;
+        bicycles.GetChild(bikeVisible).gameObject.SetActive(true);
         PlayerPrefs.SetInt(GameConstants.LevelSelected, val);
 		vehicleSelectionObj.SetActive (true);
         levelSelectionObj.SetActive(false);

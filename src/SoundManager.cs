@@ -184,7 +184,7 @@ public class SoundManager : MonoBehaviour
             {
                 yield return null;
             }
-            SoundAudioSource.mute = true;
+            pAudioSource.mute = true;
         }
     }
 

@@ -126,6 +126,9 @@ public class GameplayTests
         Assert.False(game.coinsObj.coinAnimation.activeSelf);
         Assert.Equal(11, PlayerPrefs.GetInt(GameConstants.Coins));
         Assert.Equal(GameConstants.MainMenuScene, SceneManager.GetActiveScene().name);
+        var pastLastLevel = Play.Ride(game.levels.Length);
+        Play.Do("wait 3");
+        Assert.False(pastLastLevel.MapCanvas.activeSelf);
     }
 
     [Fact]
@@ -228,7 +231,9 @@ public class GameplayTests
         Assert.True(sound.MusicAudioSource.mute && sound.SoundAudioSource.mute && sound.VoiceOverAudioSource.mute);
         Play.Do("call Gameplay.toggleSound", "call Gameplay.HideSettings");
         Assert.False(sound.SoundAudioSource.mute || game.dialogs.settings.Settings.activeSelf);
+        Engine.Printed.Clear();
         Play.Do("call SoundManager.PlaySound 0", "call SoundManager.PlaySound 2", "call SoundManager.PlaySound 4", "call SoundManager.PlaySound 5");
+        Assert.True(Play.Saw("[muted] BikeSource"));
         Assert.True(Play.Saw("[audio] SoundSource plays Click") && Play.Saw("[audio] SoundSource plays Hit"));
         Assert.True(Play.Saw("[audio] BikeSource plays Race in a loop") && Play.Saw("[audio] BikeSource plays Chain in a loop"));
     }

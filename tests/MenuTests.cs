@@ -107,6 +107,8 @@ public class MenuTests
         Play.Do("click Level 2");
         Assert.Equal(1, PlayerPrefs.GetInt(GameConstants.LevelSelected));
         Assert.True(menu.vehicleSelectionObj.activeSelf && !menu.levelSelectionObj.activeSelf);
+        Play.Do("call MainMenu.BackToLevelSelection");
+        Assert.Equal(new[] { true, false, false }, Enumerable.Range(0, 3).Select(i => Card(menu, i).gameObject.activeSelf));
     }
 
     [Fact]
@@ -142,6 +144,8 @@ public class MenuTests
         Assert.False(menu.bicycles.GetChild(1).GetChild(0).gameObject.activeSelf || menu.BuyButton.activeSelf);
         Play.Do("load MainMenu", "call MainMenu.ModeSelected 1", "call MainMenu.NextBike");
         Assert.False(Play.Find<MainMenu>().BuyButton.activeSelf);
+        Play.Do("call MainMenu.BackToLevelSelection", "click Level 1");
+        Assert.Equal(new[] { true, false, false }, Enumerable.Range(0, 3).Select(i => Play.Find<MainMenu>().bicycles.GetChild(i).gameObject.activeSelf));
     }
 
     [Fact]

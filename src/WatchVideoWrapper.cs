@@ -9,13 +9,15 @@ public class WatchVideoWrapper : MonoBehaviour
     public void WatchVideoBonusClicked()
     {
         // The handler is attached before the video is shown and detaches itself after running.
-        // Each click adds a subscription that only running the handler removes.
+        // One left by an earlier click without a reward is detached first, so it runs once.
+        ConsoliAds.onRewardedVideoAdShownEvent -= WatchVideoToPlayBonusLevel;
         ConsoliAds.onRewardedVideoAdShownEvent += WatchVideoToPlayBonusLevel;
         ConsoliPELDERIXUtills.showRewardedVideo();
     }
 
     public void WatchVideoToContinue()
     {
+        ConsoliAds.onRewardedVideoAdShownEvent -= WatchVideoToContinueAfterLevelFail;
         ConsoliAds.onRewardedVideoAdShownEvent += WatchVideoToContinueAfterLevelFail;
         ConsoliPELDERIXUtills.showRewardedVideo();
     }

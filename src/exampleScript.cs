@@ -26,6 +26,14 @@ public class exampleScript : MonoBehaviour , IGSSInAppPurchases
 
 	}
 	
+	// The events are static: leaving them here keeps a reloaded screen from answering twice.
+	void OnDestroy ()
+	{
+		ConsoliAds.onRewardedVideoAdCompletedEvent -= onRewardedVideoAdCompleted;
+		GooglePlayCenterWrapper.onSignInSucceededEvent -= signinSuccess;
+		GooglePlayCenterWrapper.onSignInFailedEvent -= signinFail;
+	}
+
 	// Update is called once per frame
 	void Update ()
 	{

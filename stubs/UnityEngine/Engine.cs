@@ -33,7 +33,7 @@ namespace UnityEngine
         /// <summary>Ends every object, coroutine and saved setting, and reads settings from this file if given.</summary>
         public static void Reset(string prefsFile = null)
         {
-            objects.ForEach(o => o.destroyed = true);
+            Destroy(objects.ToList());
             objects.Clear();
             coroutines.Clear();
             loads.Clear();
@@ -88,8 +88,7 @@ namespace UnityEngine
         {
             if (!layouts.TryGetValue(scene, out var layout))
                 throw new ArgumentException("no scene named " + scene);
-            foreach (var o in objects.Where(o => !Kept(o)))
-                o.destroyed = true;
+            Destroy(objects.Where(o => !Kept(o)).ToList());
             objects.RemoveAll(o => o.destroyed);
             coroutines.RemoveAll(c => !c.owner.gameObject.activeInHierarchy);
             loads.Clear();
@@ -221,6 +220,14 @@ namespace UnityEngine
                 script.live = false;
             foreach (var c in coroutines.Where(c => !c.owner.gameObject.activeInHierarchy))
                 c.done = true;
+        }
+
+        /// <summary>These objects end, and each script on them that woke hears OnDestroy.</summary>
+        static void Destroy(List<GameObject> ended)
+        {
+            ended.ForEach(o => o.destroyed = true);
+            foreach (var script in ended.SelectMany(Scripts).Where(s => s.awoken))
+                Send(script, "OnDestroy");
         }
 
         static bool Kept(GameObject o) => o.kept || (o.transform.parent != null && Kept(o.transform.parent.gameObject));

@@ -35,7 +35,8 @@ public class CutsceneManager : MonoBehaviour
 		FindObjectOfType<Gameplay>().HideAllCheckPoints();
 		Map.SetActive(true);
 		Time.timeScale = 1f;
-		// Deactivated last so the coroutine runs on Gameplay, not on this object.
+		// Deactivated last. This stops the coroutine started above on this object; the one that
+		// HideAllCheckPoints starts on Gameplay shows the objective.
 		gameObject.SetActive (false);
 
 	}

@@ -26,7 +26,7 @@ public class exampleScript : MonoBehaviour , IGSSInAppPurchases
 
 	}
 	
-	// The events are static: leaving them here keeps a reloaded screen from answering twice.
+	// The events are static: the handlers are removed here, so a reloaded screen answers once.
 	void OnDestroy ()
 	{
 		ConsoliAds.onRewardedVideoAdCompletedEvent -= onRewardedVideoAdCompleted;

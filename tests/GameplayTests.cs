@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>J11-J21: gameplay, opened with the level and bike stored as the menu stores them.</summary>
+/// <summary>Gameplay, opened with the level and bike stored as the menu stores them.</summary>
 public class GameplayTests
 {
     const int FreeRoam = 20;
@@ -19,7 +19,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J11_LevelStartsWithItsBikeCutsceneLoadingAndObjective()
+    public void LevelStartsWithItsBikeCutsceneLoadingAndObjective()
     {
         var game = Play.Ride(2, 1);
         Assert.Equal(new[] { false, false, true, false }, game.levels.Take(4).Select(l => l.levelObject.activeSelf));
@@ -44,7 +44,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J12_CheckpointsInOrderThenTheLevelCompletesAndUnlocksTheNext()
+    public void CheckpointsInOrderThenTheLevelCompletesAndUnlocksTheNext()
     {
         var game = Riding(0);
         Play.Do("enter Checkpoint 1");
@@ -63,7 +63,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J12_FinishingAnOlderLevelUnlocksNothing()
+    public void FinishingAnOlderLevelUnlocksNothing()
     {
         Riding(0, (GameConstants.LevelsUnlocked, 3));
         Play.Do("enter Checkpoint 1", "enter Checkpoint 2", "enter Checkpoint 3", "wait 9");
@@ -72,7 +72,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J13_CrashFailsTheLevel()
+    public void CrashFailsTheLevel()
     {
         var game = Riding(0);
         Play.Do("enter Water");
@@ -83,7 +83,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J13_OnlyTheFirstOfCompletionAndCrashCounts()
+    public void OnlyTheFirstOfCompletionAndCrashCounts()
     {
         var game = Riding(0);
         Play.Do("enter Checkpoint 1", "enter Checkpoint 2", "enter Checkpoint 3", "enter Water", "wait 9");
@@ -96,7 +96,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J14_ContinueByVideoResumesAtTheLastCheckpoint()
+    public void ContinueByVideoResumesAtTheLastCheckpoint()
     {
         var game = Riding(1);
         Play.Do("enter Checkpoint 1", "enter Water", "wait 7", "call WatchVideoWrapper.WatchVideoToContinue", "wait 2.5");
@@ -111,7 +111,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J15_FreeRoamCollectsCoinsAndSavesThemOnLeaving()
+    public void FreeRoamCollectsCoinsAndSavesThemOnLeaving()
     {
         var game = Play.Ride(FreeRoam, 0, (GameConstants.Coins, 10));
         Assert.True(game.coinsObj.CoinObject.activeSelf);
@@ -132,7 +132,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J16_DrivingControlsSetTheBikeInput()
+    public void DrivingControlsSetTheBikeInput()
     {
         var hub = Play.Ride(FreeRoam).hub;
         Play.Do("call Gameplay.Accelerate 1");
@@ -159,7 +159,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J16_BoosterUnderNinetyFivePercentDoesNothing()
+    public void BoosterUnderNinetyFivePercentDoesNothing()
     {
         var game = Play.Ride(FreeRoam);
         game.BossterFiller.fillAmount = 0.9f;
@@ -169,7 +169,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J17_StuntsCountAndShowPraiseThenAVoiceOver()
+    public void StuntsCountAndShowPraiseThenAVoiceOver()
     {
         var game = Play.Ride(FreeRoam);
         Play.Do("call Gameplay.DoABunnyHop");
@@ -190,7 +190,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J17_StuntEndingInACrashCountsNothingAndTaunts()
+    public void StuntEndingInACrashCountsNothingAndTaunts()
     {
         var game = Play.Ride(FreeRoam);
         Play.Do("enter Water", "call Gameplay.DoAFlip360", "wait 0.7");
@@ -199,7 +199,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J18_PauseResumeRestartAndHome()
+    public void PauseResumeRestartAndHome()
     {
         var game = Riding(1);
         Play.Do("enter Checkpoint 1", "call Gameplay.PauseButtonPressed");
@@ -218,7 +218,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J19_SettingsToggleMusicAndSoundAndSoundsPlay()
+    public void SettingsToggleMusicAndSoundAndSoundsPlay()
     {
         var game = Play.Ride(FreeRoam);
         var sound = Play.Find<SoundManager>();
@@ -239,7 +239,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J19_SoundOffPlaysNothingAndMusicOffAssignsNoClip()
+    public void SoundOffPlaysNothingAndMusicOffAssignsNoClip()
     {
         Play.Ride(FreeRoam, 0, (GameConstants.Sound, 0), (GameConstants.Music, 0));
         Play.Do("wait 0.1", "call SoundManager.PlaySound 0", "call SoundManager.PlaySound 4");
@@ -248,7 +248,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J20_LevelPanelShowsLocksStoreAnswersUnpaidAndUnlockAllOpensEveryLevel()
+    public void LevelPanelShowsLocksStoreAnswersUnpaidAndUnlockAllOpensEveryLevel()
     {
         var game = Riding(0, (GameConstants.LevelsUnlocked, 2));
         var panel = game.dialogs.levelSelection;
@@ -267,7 +267,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J21_WeatherSetsTheSkyAndRainCirclesThePlayer()
+    public void WeatherSetsTheSkyAndRainCirclesThePlayer()
     {
         Random.InitState(0);
         var game = Play.Ride(FreeRoam);

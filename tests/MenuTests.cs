@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J1-J10 and J22: the splash, the main menu and the ad SDK's sample screen.</summary>
+/// <summary>The splash, the main menu and the ad SDK's sample screen.</summary>
 public class MenuTests
 {
     static readonly string Bundle = GameConstants.UnlockAll.Substring(0, GameConstants.UnlockAll.LastIndexOf('.'));
@@ -12,7 +12,7 @@ public class MenuTests
     static Button Card(MainMenu menu, int index) => menu.levels.transform.GetChild(index).GetComponent<Button>();
 
     [Fact]
-    public void J1_SplashPlaysTheMovieThenOpensTheMenu()
+    public void SplashPlaysTheMovieThenOpensTheMenu()
     {
         Play.Menu();
         int movie = Engine.Printed.IndexOf("[movie] Intro.mp4 plays until a touch");
@@ -21,7 +21,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_MenuShowsSavedCoinsLocksOffersAndMusicThenTheBanner()
+    public void MenuShowsSavedCoinsLocksOffersAndMusicThenTheBanner()
     {
         var menu = Play.Menu((GameConstants.Coins, 120), (GameConstants.LevelsUnlocked, 3), (GameConstants.RemoveAds, 1));
         Assert.Equal("120", menu.coinText.text);
@@ -40,7 +40,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_MusicOffPlaysNothingAndSourcesFollowTheSettings()
+    public void MusicOffPlaysNothingAndSourcesFollowTheSettings()
     {
         var menu = Play.Menu((GameConstants.Music, 0), (GameConstants.Sound, 0), (GameConstants.LevelsUnlocked, 10));
         var sound = Play.Find<MainMenuSoundManager>();
@@ -53,7 +53,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J3_ThirdVisitOpensTheRateDialogAndRateUsOpensTheStorePage()
+    public void ThirdVisitOpensTheRateDialogAndRateUsOpensTheStorePage()
     {
         var menu = Play.Menu((GameConstants.RateUsCounter, 2));
         Play.Do("wait 0.9");
@@ -69,7 +69,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J3_RateDialogOnlyOnEveryThirdVisitAndNeverAfterRateUs()
+    public void RateDialogOnlyOnEveryThirdVisitAndNeverAfterRateUs()
     {
         var menu = Play.Menu((GameConstants.RateUsCounter, 3));
         Play.Do("wait 1.1");
@@ -81,7 +81,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J4_PrivacyPolicyOpensTheStudioOfTheBundlePrefix()
+    public void PrivacyPolicyOpensTheStudioOfTheBundlePrefix()
     {
         Play.Menu();
         Play.Do("call MainMenu.PrivacyPolicy");
@@ -93,7 +93,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J5_ModesAndLevelCardsLeadToBikeSelection()
+    public void ModesAndLevelCardsLeadToBikeSelection()
     {
         var menu = Play.Menu((GameConstants.LevelsUnlocked, 2));
         Play.Do("call MainMenu.PlayGame", "call MainMenu.Back");
@@ -112,7 +112,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J5_LockedCardTakesNoClickUntilUnlockAllIsPaid()
+    public void LockedCardTakesNoClickUntilUnlockAllIsPaid()
     {
         var menu = Play.Menu();
         Play.Do("call MainMenu.PlayGame", "call MainMenu.Right", "click Level 2");
@@ -126,7 +126,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J6_BikesPageShowLocksAndPricesAndBuyingTakesTheCoins()
+    public void BikesPageShowLocksAndPricesAndBuyingTakesTheCoins()
     {
         var menu = Play.Menu((GameConstants.Coins, 2000));
         Play.Do("call MainMenu.ModeSelected 1");
@@ -149,7 +149,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J6_TooFewCoinsShowsTheMessageAndBuysNothing()
+    public void TooFewCoinsShowsTheMessageAndBuysNothing()
     {
         var menu = Play.Menu((GameConstants.Coins, 2000));
         Play.Do("call MainMenu.ModeSelected 1", "call MainMenu.NextBike", "call MainMenu.NextBike", "call MainMenu.BuyVehicle");
@@ -164,7 +164,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J7_BikeSelectedLoadsTheLevelWithThatBike()
+    public void BikeSelectedLoadsTheLevelWithThatBike()
     {
         var menu = Play.Menu((GameConstants.LevelsUnlocked, 2));
         Play.Do("call MainMenu.PlayGame", "call MainMenu.Right", "click Level 2", "call MainMenu.NextBike", "call MainMenu.BikeSelected");
@@ -178,7 +178,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J8_StoreAnswersUnpaidInTheMenuAndAPaidRemoveAdsHidesTheOffer()
+    public void StoreAnswersUnpaidInTheMenuAndAPaidRemoveAdsHidesTheOffer()
     {
         var menu = Play.Menu();
         Play.Do("call MainMenu.InAppButtonClicked 0", "call MainMenu.InAppButtonClicked 1", "call MainMenu.RestorePurchases");
@@ -196,7 +196,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J9_BackKeyRequestsAnAdAndStaysPut()
+    public void BackKeyRequestsAnAdAndStaysPut()
     {
         var menu = Play.Menu();
         Play.Do("key Escape");
@@ -206,7 +206,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J10_BonusVideoSelectsARandomLockedLevel()
+    public void BonusVideoSelectsARandomLockedLevel()
     {
         var menu = Play.Menu((GameConstants.LevelsUnlocked, 3));
         Play.Do("call WatchVideoWrapper.WatchVideoBonusClicked");
@@ -219,7 +219,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J10_BonusVideoWithEightUnlockedSelectsNothing()
+    public void BonusVideoWithEightUnlockedSelectsNothing()
     {
         var menu = Play.Menu((GameConstants.LevelsUnlocked, 8));
         Play.Do("call WatchVideoWrapper.WatchVideoBonusClicked");
@@ -228,7 +228,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J22_SampleScreenButtonsReachTheStandIns()
+    public void SampleScreenButtonsReachTheStandIns()
     {
         Play.Menu();
         Play.Do("load Example", "gui Show Exit Ad", "gui Show Rewarded Ad", "gui Purchase Item", "gui Login Game Center", "gui Show Leaderboard", "gui Log Event", "gui Show Ad", "gui Hide Banner", "gui Show Banner");

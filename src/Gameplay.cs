@@ -193,7 +193,7 @@ public class Gameplay : MonoBehaviour, IGSSInAppPurchases
         {
             // On resume the cutscene is skipped, so its button and manager are turned off.
             FindObjectOfType<CutsceneManager>().cutsceneButton.SetActive(false);
-            (FindObjectOfType<CutsceneManager>()).gameObject.SetActive(false);
+            FindObjectOfType<CutsceneManager>().gameObject.SetActive(false);
             HideAllCheckPoints();
             // Missing keys fall back to 0, which places the bike at the world origin.
             savedTransform.position = new Vector3(PlayerPrefs.GetFloat(GameConstants.PX, 0), PlayerPrefs.GetFloat(GameConstants.PY, 0), PlayerPrefs.GetFloat(GameConstants.PZ, 0));
@@ -228,9 +228,9 @@ public class Gameplay : MonoBehaviour, IGSSInAppPurchases
     }
     IEnumerator EnvironmentZoom()
     {
-        SmoothFollow smth = FindObjectOfType<SmoothFollow>();
+        SmoothFollow smoothFollow = FindObjectOfType<SmoothFollow>();
         yield return new WaitForSeconds(1);
-        smth.height = 1.65f;
+        smoothFollow.height = 1.65f;
     }
     IEnumerator ShowLoadingScreen()
     {
@@ -496,9 +496,9 @@ public class Gameplay : MonoBehaviour, IGSSInAppPurchases
     {
         dialogs.loadingScreen.SetActive(true);
         loadFromCheckpoint = false;
-        var op1 = SceneManager.LoadSceneAsync(GameConstants.MainMenuScene);
-        op1.allowSceneActivation = false;
-        StartCoroutine(ActivateScene(op1));
+        var operation = SceneManager.LoadSceneAsync(GameConstants.MainMenuScene);
+        operation.allowSceneActivation = false;
+        StartCoroutine(ActivateScene(operation));
 
     }
 

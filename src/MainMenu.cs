@@ -139,30 +139,30 @@ public class MainMenu : MonoBehaviour ,IGSSInAppPurchases {
     }
     public void PrivacyPolicy()
     {
-        string companyName = ConsoliAds.Instance.bundleIdentifier;
+        string bundleIdentifier = ConsoliAds.Instance.bundleIdentifier;
         // Matches on a substring and the first match wins, so the order of checks matters. If no
         // prefix matches, no URL is opened.
-        if (companyName.Contains("com.pelderix"))
+        if (bundleIdentifier.Contains("com.pelderix"))
         {
             Application.OpenURL(policies.PELDERIX);
         }
-        else if (companyName.Contains("com.ixvorio"))
+        else if (bundleIdentifier.Contains("com.ixvorio"))
         {
             Application.OpenURL(policies.IXVORIO);
         }
-        else if (companyName.Contains("com.vg"))
+        else if (bundleIdentifier.Contains("com.vg"))
         {
             Application.OpenURL(policies.VG);
         }
-        else if (companyName.Contains("com.elritro"))
+        else if (bundleIdentifier.Contains("com.elritro"))
         {
             Application.OpenURL(policies.ELRITRO);
         }
-        else if (companyName.Contains("com.melrovik"))
+        else if (bundleIdentifier.Contains("com.melrovik"))
         {
             Application.OpenURL(policies.MELROVIK);
         }
-        else if (companyName.Contains("com.ids"))
+        else if (bundleIdentifier.Contains("com.ids"))
         {
             Application.OpenURL(policies.SELVATIX);
         }

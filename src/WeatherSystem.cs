@@ -42,9 +42,9 @@ public class WeatherSystem : MonoBehaviour
     }
     public void MakeWeather()
     {
-        foreach (Skybox sd in FindObjectsOfType<Skybox>())
+        foreach (Skybox skybox in FindObjectsOfType<Skybox>())
         {
-            sd.material = weathers[weatherNum].skybox;
+            skybox.material = weathers[weatherNum].skybox;
         }
 
         RenderSettings.ambientSkyColor = weathers[weatherNum].skyGradient;

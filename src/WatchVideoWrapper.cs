@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// A simple wrapper to demonstrate how to show a rewearded vide through a button.
+/// A simple wrapper to demonstrate how to show a rewarded video through a button.
 /// </summary>
 public class WatchVideoWrapper : MonoBehaviour
 {
@@ -26,9 +26,7 @@ public class WatchVideoWrapper : MonoBehaviour
     {
 
 
-        Scene thisScene = SceneManager.GetActiveScene();
-
-        if (thisScene.name.Equals(GameConstants.MainMenuScene))
+        if (SceneManager.GetActiveScene().name.Equals(GameConstants.MainMenuScene))
         {
             // The int Range excludes 10, so the pick runs from LevelsUnlocked+2 to 9. For example,
             // 3 unlocked gives 5 to 9. With 8 unlocked, Range(10,10) returns 10, and the check

@@ -403,7 +403,7 @@ public class Gameplay : MonoBehaviour, IGSSInAppPurchases
         }
         if (brakePressed && hub.reverse)
         {
-            hub.Vertical = 0.8992806f;
+            hub.Vertical = 1f / 1.112f;
         }
     }
 

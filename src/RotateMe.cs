@@ -13,7 +13,7 @@ public class RotateMe : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        this.transform.RotateAround(target.position, new Vector3(0.0f, 1.0f, 0.0f), 20.0f * Time.deltaTime);
+        this.transform.RotateAround(target.position, Vector3.up, 20.0f * Time.deltaTime);
         // While time is slowed or paused, particles advance on unscaled time so they keep moving.
         if (Time.timeScale <0.9f)
         {

@@ -28,10 +28,10 @@ public class WatchVideoWrapper : MonoBehaviour
 
         if (SceneManager.GetActiveScene().name.Equals(GameConstants.MainMenuScene))
         {
-            // The int Range excludes 10, so the pick runs from LevelsUnlocked+2 to 9. For example,
-            // 3 unlocked gives 5 to 9. With 8 unlocked, Range(10,10) returns 10, and the check
-            // below then selects nothing.
-            var rand = Random.Range(PlayerPrefs.GetInt(GameConstants.LevelsUnlocked, 1) + 2, 10);
+            // The int Range excludes NumberOfLevels (10), so the pick runs from LevelsUnlocked+2 to
+            // 9. For example, 3 unlocked gives 5 to 9. With 8 unlocked, Range(10,10) returns 10, and
+            // the check below then selects nothing.
+            var rand = Random.Range(PlayerPrefs.GetInt(GameConstants.LevelsUnlocked, 1) + 2, GameConstants.NumberOfLevels);
 
             if (rand <= 9)
             {
@@ -41,7 +41,7 @@ public class WatchVideoWrapper : MonoBehaviour
 
         else if (SceneManager.GetActiveScene().name.Equals(GameConstants.GamePlayScene))
         {
-            var rand = Random.Range(PlayerPrefs.GetInt(GameConstants.LevelsUnlocked, 1) + 2, 10);
+            var rand = Random.Range(PlayerPrefs.GetInt(GameConstants.LevelsUnlocked, 1) + 2, GameConstants.NumberOfLevels);
 
             if (rand <= 9)
             {

@@ -15,6 +15,8 @@ namespace UnityEngine
             this.z = z;
         }
 
+        public static Vector3 up => new Vector3(0, 1, 0);
+
         public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
     }
 
